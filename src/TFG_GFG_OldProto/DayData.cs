@@ -67,9 +67,7 @@ namespace TFG_GFG_OldProto
             // Temperature byte: low nibble is units, bits 4 to 6 are tens, the top bit is the
             // sign; for example 0x95 then 0x25 gives -(5 + 10 + 0.25) = -15.25.
             float _data1 = (buf[offset] >> 4) & 0x07;
-            // A byte of exactly 128 is not treated as negative, since the test is greater than
-            // 128.
-            float _sgn = (buf[offset] > 128) ? -1F : 1F;
+            float _sgn = (buf[offset] & 0x80) != 0 ? -1F : 1F;
             float _data2 = (float)BCDConverter.BCDToByte(buf[offset + 1]) / (float)100.0;
             res.T = _sgn * (_data + _data1 * 10 + _data2);
             offset += 2;

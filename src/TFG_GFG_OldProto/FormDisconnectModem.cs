@@ -175,17 +175,17 @@ namespace TFG_GFG_OldProto
 					int percent = e.ProgressPercentage;
 					string message = e.UserState as string;
 
-					// Negative progress values mark a failure. They are skipped because
-					// ProgressBar.Value throws outside its 0..100 range, so "СБОЙ" never reaches
-					// the text box and the bar keeps its last value.
+					// Negative progress values mark a failure. Only the bar skips them, because
+					// ProgressBar.Value throws outside its 0..100 range; the bar keeps its last value
+					// and "СБОЙ" still reaches the text box.
 					if (percent >= 0)
 					{
 						progressBar1.Value = percent;
-						if (!string.IsNullOrEmpty (message))
-						{
-							richTextBox1.AppendText (message);
-							richTextBox1.ScrollToCaret ();
-						}
+					}
+					if (!string.IsNullOrEmpty (message))
+					{
+						richTextBox1.AppendText (message);
+						richTextBox1.ScrollToCaret ();
 					}
 				}//event OnProgressChanged
 

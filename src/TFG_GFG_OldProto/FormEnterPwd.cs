@@ -34,9 +34,9 @@ namespace TFG_GFG_OldProto
         private void maskedTextBox1_TextChanged(object sender, EventArgs e)
         {
             MaskedTextBox mt = sender as MaskedTextBox;
-            // Text excludes unfilled mask positions, so the length equals m_PwdLen only when every
-            // digit is entered.
-            button1.Enabled = mt.Text.Length == this.m_PwdLen;
+            // Every digit of the mask is required, so the mask is complete only when all m_PwdLen
+            // digits are entered (under Mono, Text still holds the prompt characters here).
+            button1.Enabled = mt.MaskCompleted;
         }
 
         private void button1_Click(object sender, EventArgs e)

@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+
+namespace TFG_GFG_OldProto
+{
+    static class Program
+    {
+        /// <summary>
+        /// Точка входа приложения
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new FormMain());
+        }
+    }
+}
