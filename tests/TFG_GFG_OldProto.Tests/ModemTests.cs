@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -40,6 +41,31 @@ namespace TFG_GFG_OldProto.Tests
                     Ui.WaitFor(() => device.Saw("AT ATH"));
                     Assert.True(device.Saw("+++"));
                     Assert.True(Ui.Find<Button>(form, "buttonConnect").Enabled);
+                });
+        }
+
+        [Fact]
+        public void DisconnectShowsTheFailure()
+        {
+            using (Device device = new Device("--modem"))
+                Ui.Run(() =>
+                {
+                    FormMain form = MainFormTests.Connect(device, "5551234");
+                    device.Pause();
+                    string shown = null;
+                    Timer timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is FormMain) && !(f is FormDisconnectModem));
+                        if (box == null) return;
+                        timer.Stop();
+                        shown = Ui.Find<RichTextBox>(Ui.OpenForm<FormDisconnectModem>(), "richTextBox1").Text;
+                        box.Close();
+                    };
+                    timer.Start();
+                    Ui.Find<Button>(form, "buttonDisconnect").PerformClick();
+                    Assert.Equal("Переход в режим команд...СБОЙ", shown);
+                    Assert.Contains("Состояние модема: Unknown", MainFormTests.LogText(form));
                 });
         }
 

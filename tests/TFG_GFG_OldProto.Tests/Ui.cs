@@ -114,6 +114,14 @@ namespace TFG_GFG_OldProto.Tests
             lock (Output) return Output.Contains(line) || Output.Exists(l => l.StartsWith(line + " "));
         }
 
+        /// <summary>
+        /// Stops the stand-in, so that nothing answers any more.
+        /// </summary>
+        public void Pause()
+        {
+            Process.Start("kill", "-STOP " + m_Process.Id).WaitForExit();
+        }
+
         public void Dispose()
         {
             m_Process.Kill();
