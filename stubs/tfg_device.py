@@ -193,7 +193,7 @@ class Modem:
         self.ringing = False
 
     def lines(self, *lines):
-        return ''.join('\r\n%s\r\n' % line for line in lines).encode('ascii')
+        return ''.join('\r\n%s\r\n' % line for line in lines).encode('ascii', 'replace')
 
     def command(self, line):
         """Answer one AT command line: (bytes to send, True when a data call starts)."""
