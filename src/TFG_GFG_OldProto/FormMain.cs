@@ -271,66 +271,60 @@ namespace TFG_GFG_OldProto
 
         private void ExchangeRead(RTaskData task)
         {
-            byte[] sndBuf = new byte[16];
+            byte[] sndBuf = new byte[16], rcvBuf = new byte[512];
             int bytesToSend = 0, maxAnswerBytes = 0;
             bool hasAnswer;
-            if (!RTaskData.MakeReadCommand(task.CommandID, task.InData, C_ChannelNum, this.m_LogicNum, sndBuf, ref bytesToSend, ref maxAnswerBytes, out hasAnswer) || bytesToSend == 0)
+            if (!RTaskData.MakeReadCommand(task.CommandID, task.InData, C_ChannelNum, this.m_LogicNum, sndBuf, ref bytesToSend, ref maxAnswerBytes, out hasAnswer))
             {
                 return;
             }
-            this.m_Port.DiscardInBuffer();
-            this.m_Port.Write(sndBuf, 0, bytesToSend);
-            if (hasAnswer)
+            int recvBytes = Send(sndBuf, bytesToSend, hasAnswer, rcvBuf);
+            if (recvBytes > 0)
             {
-                byte[] rcvBuf = new byte[512];
-                int recvBytes = ReadAnswer(rcvBuf);
-                if (recvBytes > 0)
-                {
-                    task.AnswerStatus = RTaskData.CheckReadAnswer(this.m_DeviceType, C_ChannelNum, this.m_LogicNum, rcvBuf, recvBytes, task);
-                }
+                task.AnswerStatus = RTaskData.CheckReadAnswer(this.m_DeviceType, C_ChannelNum, this.m_LogicNum, rcvBuf, recvBytes, task);
             }
         }
 
         private void ExchangeWrite(WTaskData task)
         {
-            byte[] sndBuf = new byte[64];
+            byte[] sndBuf = new byte[64], rcvBuf = new byte[512];
             int bytesToSend = 0, maxAnswerBytes = 0;
             bool hasAnswer;
             WTaskData.MakeWriteCommand(task, C_ChannelNum, this.m_LogicNum, sndBuf, ref bytesToSend, ref maxAnswerBytes, out hasAnswer);
+            int recvBytes = Send(sndBuf, bytesToSend, hasAnswer, rcvBuf);
+            if (recvBytes > 0)
+            {
+                task.AnswerStatus = WTaskData.CheckWriteAnswer(this.m_DeviceType, C_ChannelNum, this.m_LogicNum, rcvBuf, recvBytes, task);
+            }
+        }
+
+        /// <summary>
+        /// Sends the frame (nothing when it is empty) and, when an answer is expected, reads it
+        /// until a short silence; returns the number of bytes read.
+        /// </summary>
+        private int Send(byte[] sndBuf, int bytesToSend, bool hasAnswer, byte[] rcvBuf)
+        {
+            int recvBytes = 0;
             if (bytesToSend == 0)
             {
-                return;
+                return recvBytes;
             }
             this.m_Port.DiscardInBuffer();
             this.m_Port.Write(sndBuf, 0, bytesToSend);
             if (hasAnswer)
             {
-                byte[] rcvBuf = new byte[512];
-                int recvBytes = ReadAnswer(rcvBuf);
-                if (recvBytes > 0)
+                this.m_Port.ReadTimeout = C_AnswerTimeoutMS;
+                try
                 {
-                    task.AnswerStatus = WTaskData.CheckWriteAnswer(this.m_DeviceType, C_ChannelNum, this.m_LogicNum, rcvBuf, recvBytes, task);
+                    while (recvBytes < rcvBuf.Length)
+                    {
+                        recvBytes += this.m_Port.Read(rcvBuf, recvBytes, rcvBuf.Length - recvBytes);
+                        this.m_Port.ReadTimeout = C_SilenceMS;
+                    }
                 }
-            }
-        }
-
-        /// <summary>
-        /// Reads a reply until a short silence; returns the number of bytes read.
-        /// </summary>
-        private int ReadAnswer(byte[] rcvBuf)
-        {
-            int recvBytes = 0;
-            this.m_Port.ReadTimeout = C_AnswerTimeoutMS;
-            try
-            {
-                while (recvBytes < rcvBuf.Length)
+                catch (TimeoutException)
                 {
-                    recvBytes += this.m_Port.Read(rcvBuf, recvBytes, rcvBuf.Length - recvBytes);
-                    this.m_Port.ReadTimeout = C_SilenceMS;
                 }
-            }
-            catch (TimeoutException)
-            {
             }
             return recvBytes;
         }
