@@ -103,6 +103,15 @@ class Meter:
                 bytes([bcd(p_units), bcd(rest // 10), ((rest % 10) << 4) | code, bcd(minutes)]))
 
     # --- requests ---
+    def write(self, cmd, password, data):
+        """The floats of a write request, or None when its password does not match."""
+        if password != self.password:
+            log('WRITE', cmd, 'refused: password')
+            return None
+        values = list(struct.unpack('>%df' % (len(data) // 4), data))
+        log('WRITE', cmd, values)
+        return values
+
     def answer(self, frame):
         """Reply to one complete request frame, or None."""
         now = datetime.datetime.now()
@@ -121,11 +130,7 @@ class Meter:
                 bits = self.diag_bits[cmd]
                 data = bytes([bcd(bits // 100), bcd(bits % 100)])
             elif cmd == 24:
-                if frame[2:8] == self.password:
-                    self.flow_limits = list(struct.unpack('>6f', frame[8:32]))
-                    log('WRITE 24', self.flow_limits)
-                else:
-                    log('WRITE 24 refused: password')
+                self.flow_limits = self.write(24, frame[2:8], frame[8:32]) or self.flow_limits
                 return None
             else:
                 return None
@@ -163,11 +168,7 @@ class Meter:
             elif cmd == 44:
                 data = bcd_datetime(now) + floats(self.gas)
             elif cmd == 43:
-                if frame[3:9] == self.password:
-                    self.gas = list(struct.unpack('>8f', frame[9:41]))
-                    log('WRITE 43', self.gas)
-                else:
-                    log('WRITE 43 refused: password')
+                self.gas = self.write(43, frame[3:9], frame[9:41]) or self.gas
                 return None
             else:
                 return None
