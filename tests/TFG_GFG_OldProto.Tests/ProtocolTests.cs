@@ -200,17 +200,22 @@ namespace TFG_GFG_OldProto.Tests
         [Fact]
         public void TagsGiveTasks()
         {
-            TextBox text = new TextBox { Tag = "1;x;0;-3;25" };
-            Assert.Equal(new[] { 1, 25 }, RTaskData.GetRTasksFromControl(text).Select(t => t.CommandID));
-            Assert.Null(RTaskData.GetRTasksFromControl(new Label { Tag = "1" }));
-            Assert.Null(RTaskData.GetRTasksFromControl(new DataGridView { Tag = "abc" }));
-            Assert.Null(RTaskData.GetRTasksFromControl(new TextBox()));
+            // Controls are made on the UI thread: Mono posts every BackgroundWorker event to the
+            // thread that made the first control.
+            Ui.Run(() =>
+            {
+                TextBox text = new TextBox { Tag = "1;x;0;-3;25" };
+                Assert.Equal(new[] { 1, 25 }, RTaskData.GetRTasksFromControl(text).Select(t => t.CommandID));
+                Assert.Null(RTaskData.GetRTasksFromControl(new Label { Tag = "1" }));
+                Assert.Null(RTaskData.GetRTasksFromControl(new DataGridView { Tag = "abc" }));
+                Assert.Null(RTaskData.GetRTasksFromControl(new TextBox()));
 
-            DataGridView grid = new DataGridView { Tag = "40;44" };
-            List<RTaskData> tasks = RTaskData.GetRTasksFromControls(new Control[] { new TextBox { Tag = "29" }, new Label { Tag = "1" }, grid });
-            Assert.Equal(new[] { 29, 40, 44 }, tasks.Select(t => t.CommandID));
-            Assert.Same(grid, tasks[2].ControlRef);
-            Assert.Null(RTaskData.GetRTasksFromControls(new Control[] { new Label() }));
+                DataGridView grid = new DataGridView { Tag = "40;44" };
+                List<RTaskData> tasks = RTaskData.GetRTasksFromControls(new Control[] { new TextBox { Tag = "29" }, new Label { Tag = "1" }, grid });
+                Assert.Equal(new[] { 29, 40, 44 }, tasks.Select(t => t.CommandID));
+                Assert.Same(grid, tasks[2].ControlRef);
+                Assert.Null(RTaskData.GetRTasksFromControls(new Control[] { new Label() }));
+            });
         }
     }
 }

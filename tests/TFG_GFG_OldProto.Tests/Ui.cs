@@ -40,7 +40,7 @@ namespace TFG_GFG_OldProto.Tests
                     f.Dispose();
                 done.Set();
             });
-            done.WaitOne();
+            Assert.True(done.WaitOne(120000), "the UI thread hangs");
             if (error != null)
                 throw new Exception(error.Message, error);
         }
@@ -106,7 +106,10 @@ namespace TFG_GFG_OldProto.Tests
             m_Process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (Output) Output.Add(e.Data); };
             m_Process.Start();
             m_Process.BeginOutputReadLine();
-            Ui.WaitFor(() => Saw("READY"), 10000);
+            // Not Ui.WaitFor: this is not the UI thread, whose messages it would pump.
+            for (int i = 0; i < 500 && !Saw("READY"); i++)
+                Thread.Sleep(20);
+            Assert.True(Saw("READY"), "the stand-in did not start");
         }
 
         public bool Saw(string line)
