@@ -340,7 +340,7 @@ namespace TFG_GFG_OldProto
             else if (e.UserState is WTaskData)
             {
                 WTaskData wTask = (WTaskData)e.UserState;
-                Log(string.Format("Команда {0}: данные записаны", wTask.WrCommandID));
+                Log(string.Format("Команда {0}: данные отправлены", wTask.WrCommandID));
             }
             else
             {
