@@ -138,8 +138,11 @@ namespace TFG_GFG_OldProto
                     this.Word1 = regsBuf[++offset];
                     break;
                 case ModBusBytesOrder.BE_3412:
-                    this.Word1 = regsBuf[offset + 0];
-                    this.Word0 = regsBuf[++offset];
+                    this.Byte2 = (byte)(regsBuf[offset] >> 8);
+                    this.Byte3 = (byte)(regsBuf[offset] & 0xFF);
+                    offset++;
+                    this.Byte0 = (byte)(regsBuf[offset] >> 8);
+                    this.Byte1 = (byte)(regsBuf[offset] & 0xFF);
                     break;
                 case ModBusBytesOrder.BE_4321:
                     this.Byte3 = (byte)(regsBuf[offset] >> 8);
@@ -178,10 +181,17 @@ namespace TFG_GFG_OldProto
                     this.Word3 = regsBuf[++offset];
                     break;
                 case ModBusBytesOrder.BE_3412:
-                    this.Word3 = regsBuf[offset];
-                    this.Word2 = regsBuf[++offset];
-                    this.Word1 = regsBuf[++offset];
-                    this.Word0 = regsBuf[++offset];
+                    this.Byte6 = (byte)(regsBuf[offset] >> 8);
+                    this.Byte7 = (byte)(regsBuf[offset] & 0xFF);
+                    offset++;
+                    this.Byte4 = (byte)(regsBuf[offset] >> 8);
+                    this.Byte5 = (byte)(regsBuf[offset] & 0xFF);
+                    offset++;
+                    this.Byte2 = (byte)(regsBuf[offset] >> 8);
+                    this.Byte3 = (byte)(regsBuf[offset] & 0xFF);
+                    offset++;
+                    this.Byte0 = (byte)(regsBuf[offset] >> 8);
+                    this.Byte1 = (byte)(regsBuf[offset] & 0xFF);
                     break;
                 case ModBusBytesOrder.BE_4321:
                     this.Byte7 = (byte)(regsBuf[offset] >> 8);
@@ -216,8 +226,8 @@ namespace TFG_GFG_OldProto
                     regsBuf[++offset] = this.Word1;
                     break;
                 case ModBusBytesOrder.BE_3412:
-                    regsBuf[offset] = this.Word1;
-                    regsBuf[++offset] = this.Word0;
+                    regsBuf[offset] = (UInt16)((this.Byte2 << 8 | this.Byte3) & 0xFFFF);
+                    regsBuf[++offset] = (UInt16)((this.Byte0 << 8 | this.Byte1) & 0xFFFF);
                     break;
                 case ModBusBytesOrder.BE_4321:
                     regsBuf[offset] = (UInt16)((this.Byte3 << 8 | this.Byte2) & 0xFFFF);

@@ -191,7 +191,15 @@ namespace TFG_GFG_OldProto
 
 				private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 				{
-					if (e.Result is int)
+					// After a worker exception Result throws, so the error is shown instead.
+					if (e.Error != null)
+					{
+						MessageBox.Show (e.Error.Message,
+							"Ошибка при завершении сеанса связи",
+							MessageBoxButtons.OK,
+							MessageBoxIcon.Error);
+					}
+					else if (e.Result is int)
 					{
 						int res = (int) e.Result;
 
@@ -418,7 +426,7 @@ namespace TFG_GFG_OldProto
             {
                 // Every path shown leaves this true.
                 hasAnswer = true;//for most commands
-                bool cmdCanBePacked = true;
+                bool cmdCanBePacked = false;
                 bytesToSend = 0;
                 
                 #region Compose command into send bytes
@@ -464,8 +472,8 @@ namespace TFG_GFG_OldProto
                             case 41:	// посуточные итоги за предыдущие сутки и за последние 30 суток
                             case 42:	// почасовые записи за последние сутки
                                     // The date is required for 41/42. Without a DateTime,
-                                    // bytesToSend stays 0 and the length test below writes no
-                                    // checksum.
+                                    // bytesToSend stays 0, the length test below writes no
+                                    // checksum and the command is not packed.
                                     if (cmdData != null && cmdData is DateTime)
                                     {
                                         DateTime dt = (DateTime) cmdData;

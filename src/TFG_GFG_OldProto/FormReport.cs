@@ -986,6 +986,7 @@ namespace TFG_GFG_OldProto
                 rowOffsetY += rowHeight;
             }
 
+            sf.Dispose();
             return g;
         }
 
@@ -1071,6 +1072,12 @@ namespace TFG_GFG_OldProto
             gr.DrawString(sss, font, brush, offsetX, curOffsetY);
             curOffsetY += textHeight1;
             gr.DrawLine(pen, midPointX, curOffsetY, width + offsetX, curOffsetY);
+
+            brush.Dispose();
+            pen.Dispose();
+            font.Dispose();
+            fontTable.Dispose();
+            centeredStringFormat.Dispose();
         }
 
         private void buttonGFGAReportSaveToFile_Click(Object sender, EventArgs e)
@@ -1081,13 +1088,14 @@ namespace TFG_GFG_OldProto
                 {
                     // The image keeps the 210:297 page proportion. The whole image width is passed
                     // as the drawing width, with no margin.
-                    Bitmap map = new Bitmap(2100, 2970);
-                    Graphics gr = Graphics.FromImage(map);
+                    using (Bitmap map = new Bitmap(2100, 2970))
+                    using (Graphics gr = Graphics.FromImage(map))
+                    {
+                        this.Report_TGF_DrawPage(0, 0, map.Width, gr);
 
-                    this.Report_TGF_DrawPage(0, 0, map.Width, gr);
-
-                    System.Drawing.Imaging.ImageFormat imgFormat = System.Drawing.Imaging.ImageFormat.Png;
-                    map.Save(this.saveFileDialog2.FileName, imgFormat);
+                        System.Drawing.Imaging.ImageFormat imgFormat = System.Drawing.Imaging.ImageFormat.Png;
+                        map.Save(this.saveFileDialog2.FileName, imgFormat);
+                    }
                 }
                 catch (Exception exception)
                 {

@@ -70,6 +70,36 @@ namespace TFG_GFG_OldProto.Tests
         }
 
         [Fact]
+        public void DisconnectShowsAPortError()
+        {
+            using (Device device = new Device("--modem"))
+                Ui.Run(() =>
+                {
+                    FormMain form = MainFormTests.Connect(device, "5551234");
+                    device.Stop();
+                    string caption = null;
+                    DateTime deadline = DateTime.Now.AddSeconds(20);
+                    Timer timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is FormMain) && !(f is FormDisconnectModem));
+                        if (box != null)
+                        {
+                            caption = box.Text;
+                            box.Close();
+                        }
+                        else if (DateTime.Now > deadline)
+                            Ui.OpenForm<FormDisconnectModem>()?.Close();
+                        else return;
+                        timer.Stop();
+                    };
+                    timer.Start();
+                    Ui.Find<Button>(form, "buttonDisconnect").PerformClick();
+                    Assert.Equal("Ошибка при завершении сеанса связи", caption);
+                });
+        }
+
+        [Fact]
         public void WrongNumberFailsTheDial()
         {
             using (Device device = new Device("--modem --phone 5551234"))

@@ -54,6 +54,24 @@ namespace TFG_GFG_OldProto.Tests
         }
 
         [Fact]
+        public void RegisterOrdersMatchTheByteOrders()
+        {
+            ushort[] regs = { 0x1122, 0x3344 }, back = new ushort[2];
+            foreach (ModBusBytesOrder bo in Enum.GetValues(typeof(ModBusBytesOrder)))
+            {
+                Convert8BytesBlock a = new Convert8BytesBlock(), b = new Convert8BytesBlock();
+                a.LoadDataFromBytesBuf_4(new byte[] { 0x11, 0x22, 0x33, 0x44 }, 0, bo);
+                b.LoadDataFromTwoModbusRegs(regs, 0, bo);
+                Assert.Equal(a.DWord0, b.DWord0);
+                b.CopyDataToTwoModbusRegs(back, 0, bo);
+                Assert.Equal(regs, back);
+            }
+            Convert8BytesBlock d = new Convert8BytesBlock();
+            d.LoadDataFromFourModbusRegs(new ushort[] { 0xF83F, 0, 0, 0 }, 0, ModBusBytesOrder.BE_3412);
+            Assert.Equal(1.5, d.Double0);
+        }
+
+        [Fact]
         public void RepliesBelowFortyAreParsed()
         {
             byte[] f1 = Frame(1, 1, 12.5f, 15.25f, 0.35f, 2f, 1.75f, 12f, 35000f, 2, DT);

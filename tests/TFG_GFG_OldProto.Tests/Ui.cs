@@ -125,9 +125,19 @@ namespace TFG_GFG_OldProto.Tests
             Process.Start("kill", "-STOP " + m_Process.Id).WaitForExit();
         }
 
-        public void Dispose()
+        /// <summary>
+        /// Ends the stand-in, so that its end of the line is gone.
+        /// </summary>
+        public void Stop()
         {
             m_Process.Kill();
+            m_Process.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            if (!m_Process.HasExited)
+                m_Process.Kill();
             m_Process.WaitForExit();
             File.Delete(Link);
         }
