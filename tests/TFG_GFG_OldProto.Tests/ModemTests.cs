@@ -52,19 +52,7 @@ namespace TFG_GFG_OldProto.Tests
                 {
                     FormMain form = MainFormTests.Connect(device, "5551234");
                     device.Pause();
-                    string shown = null;
-                    Timer timer = new Timer { Interval = 100 };
-                    timer.Tick += (s, e) =>
-                    {
-                        Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is FormMain) && !(f is FormDisconnectModem));
-                        if (box == null) return;
-                        timer.Stop();
-                        shown = Ui.Find<RichTextBox>(Ui.OpenForm<FormDisconnectModem>(), "richTextBox1").Text;
-                        box.Close();
-                    };
-                    timer.Start();
-                    Ui.Find<Button>(form, "buttonDisconnect").PerformClick();
-                    Assert.Equal("Переход в режим команд...СБОЙ", shown);
+                    Assert.Equal("Переход в режим команд...СБОЙ", DisconnectAndCloseBox(form)[1]);
                     Assert.Contains("Состояние модема: Unknown", MainFormTests.LogText(form));
                 });
         }
@@ -77,26 +65,37 @@ namespace TFG_GFG_OldProto.Tests
                 {
                     FormMain form = MainFormTests.Connect(device, "5551234");
                     device.Stop();
-                    string caption = null;
-                    DateTime deadline = DateTime.Now.AddSeconds(20);
-                    Timer timer = new Timer { Interval = 100 };
-                    timer.Tick += (s, e) =>
-                    {
-                        Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is FormMain) && !(f is FormDisconnectModem));
-                        if (box != null)
-                        {
-                            caption = box.Text;
-                            box.Close();
-                        }
-                        else if (DateTime.Now > deadline)
-                            Ui.OpenForm<FormDisconnectModem>()?.Close();
-                        else return;
-                        timer.Stop();
-                    };
-                    timer.Start();
-                    Ui.Find<Button>(form, "buttonDisconnect").PerformClick();
-                    Assert.Equal("Ошибка при завершении сеанса связи", caption);
+                    Assert.Equal("Ошибка при завершении сеанса связи", DisconnectAndCloseBox(form)[0]);
                 });
+        }
+
+        /// <summary>
+        /// Presses «Отключить» and closes the message box that follows. Returns its caption and
+        /// the disconnect dialog's log at that moment; both null when no box came in 20 s (the
+        /// dialog is closed then).
+        /// </summary>
+        static string[] DisconnectAndCloseBox(FormMain form)
+        {
+            string[] shown = new string[2];
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => !(f is FormMain) && !(f is FormDisconnectModem));
+                if (box != null)
+                {
+                    shown[0] = box.Text;
+                    shown[1] = Ui.Find<RichTextBox>(Ui.OpenForm<FormDisconnectModem>(), "richTextBox1").Text;
+                    box.Close();
+                }
+                else if (DateTime.Now > deadline)
+                    Ui.OpenForm<FormDisconnectModem>()?.Close();
+                else return;
+                timer.Stop();
+            };
+            timer.Start();
+            Ui.Find<Button>(form, "buttonDisconnect").PerformClick();
+            return shown;
         }
 
         [Fact]

@@ -137,8 +137,7 @@ namespace TFG_GFG_OldProto.Tests
         public void Dispose()
         {
             if (!m_Process.HasExited)
-                m_Process.Kill();
-            m_Process.WaitForExit();
+                Stop();
             File.Delete(Link);
         }
     }
