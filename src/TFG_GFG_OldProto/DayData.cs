@@ -62,22 +62,22 @@ namespace TFG_GFG_OldProto
             res.V = fConv.Float0;
             offset += 4;
 
-            // forward code t
-            float _data = buf[offset] & 0x0F;
+            // T
+            float _units = buf[offset] & 0x0F;
             // Temperature byte: low nibble is units, bits 4 to 6 are tens, the top bit is the
             // sign; for example 0x95 then 0x25 gives -(5 + 10 + 0.25) = -15.25.
-            float _data1 = (buf[offset] >> 4) & 0x07;
+            float _tens = (buf[offset] >> 4) & 0x07;
             float _sgn = (buf[offset] & 0x80) != 0 ? -1F : 1F;
-            float _data2 = (float)BCDConverter.BCDToByte(buf[offset + 1]) / (float)100.0;
-            res.T = _sgn * (_data + _data1 * 10 + _data2);
+            float _hundredths = BCDConverter.BCDToByte(buf[offset + 1]) / 100F;
+            res.T = _sgn * (_units + _tens * 10 + _hundredths);
             offset += 2;
             // P
-            float _data3 = BCDConverter.BCDToByte(buf[offset]);
-            _data2 = (float)BCDConverter.BCDToByte(buf[offset + 1]) / (float)100.0;
+            float _pressureUnits = BCDConverter.BCDToByte(buf[offset]);
+            _hundredths = BCDConverter.BCDToByte(buf[offset + 1]) / 100F;
             // The high nibble of the third pressure byte gives thousandths; for example 0x01,
             // 0x25, 0x30 gives 1 + 0.25 + 0.003 = 1.253.
-            float _data4 = (float)BCDConverter.BCDToByte((byte)((buf[offset + 2] >> 4) & 0x0F)) / (float)1000.0;
-            res.P = _data3 + _data2 + _data4;
+            float _thousandths = BCDConverter.BCDToByte((byte)((buf[offset + 2] >> 4) & 0x0F)) / 1000F;
+            res.P = _pressureUnits + _hundredths + _thousandths;
             
             // The low nibble of the same byte holds the fault code, so pressure and fault code
             // share it.
