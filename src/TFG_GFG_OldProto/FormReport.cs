@@ -880,7 +880,7 @@ namespace TFG_GFG_OldProto
             Single height = e.PageSettings.PrintableArea.Height;
             Graphics g = e.Graphics;
 
-            Report_TGF_DrawPage(x, y, width, g);
+            Report_TGF_DrawPage(y, x, width, g);
             e.HasMorePages = false;
         }
 
@@ -892,7 +892,7 @@ namespace TFG_GFG_OldProto
         private static float DrawTable(DataGridView table, Graphics gr, Font font, Pen pen, Brush br,
                               float x, float y, float rowHeight, float tableWidth)
         {
-            Single realTableWidth = rowHeight;
+            Single headerHeight = rowHeight;
             Int32 rowCount = 0;
             foreach (System.Windows.Forms.DataGridViewRow tableRow in table.Rows)
             {
@@ -901,7 +901,7 @@ namespace TFG_GFG_OldProto
                     ++rowCount;
                 }
             }
-            Single g = realTableWidth + rowHeight * rowCount;
+            Single tableHeight = headerHeight + rowHeight * rowCount;
             List<Single> columnWidths = new List<Single>();
             foreach (System.Windows.Forms.DataGridViewColumn col in table.Columns)
             {
@@ -920,13 +920,13 @@ namespace TFG_GFG_OldProto
                 columnWidths[i] *= c;
             }
 
-            gr.DrawRectangle(pen, x, y, tableWidth, g);
+            gr.DrawRectangle(pen, x, y, tableWidth, tableHeight);
             Single colOffset = columnWidths[0] + x;
 
             Single rowOffsetY = y;
             for (Int32 columnIndex = 1; columnIndex < columnCount; columnIndex++)
             {
-                gr.DrawLine(pen, colOffset, y, colOffset, y + g);
+                gr.DrawLine(pen, colOffset, y, colOffset, y + tableHeight);
                 colOffset += columnWidths[columnIndex];
             }
             rowOffsetY = y + rowHeight;
@@ -948,7 +948,6 @@ namespace TFG_GFG_OldProto
             r.Y = y;
             r.Height = rowHeight;
 
-            Int32 rowIndex1 = 0;
             Int32 index = 0;
             foreach (System.Windows.Forms.DataGridViewColumn col in table.Columns)
             {
@@ -961,7 +960,6 @@ namespace TFG_GFG_OldProto
             }
 
             rowOffsetY = y + rowHeight;
-            rowIndex1 = 0;
             index = 0;
             foreach (System.Windows.Forms.DataGridViewRow row in table.Rows)
             {
@@ -982,12 +980,11 @@ namespace TFG_GFG_OldProto
                     colOffset += columnWidths[index];
                     index++;
                 }
-                ++rowIndex1;
                 rowOffsetY += rowHeight;
             }
 
             sf.Dispose();
-            return g;
+            return tableHeight;
         }
 
         private void Report_TGF_DrawPage(Single offsetY, Single offsetX, Single width, Graphics gr)
@@ -1061,15 +1058,15 @@ namespace TFG_GFG_OldProto
             // Two table rows of space are left after the gas table before the signature block.
             curOffsetY += textHeightTable;
             curOffsetY += textHeightTable;
-            String sss = "Представитель абонента:";
-            gr.DrawString(sss, font, brush, offsetX, curOffsetY);
+            String caption = "Представитель абонента:";
+            gr.DrawString(caption, font, brush, offsetX, curOffsetY);
 
             Single midPointX = offsetX + width * 0.5f;
             curOffsetY += textHeight1;
             gr.DrawLine(pen, midPointX, curOffsetY, width + offsetX, curOffsetY);
             curOffsetY += textHeight1;
-            sss = "Представитель снабжающей организации:";
-            gr.DrawString(sss, font, brush, offsetX, curOffsetY);
+            caption = "Представитель снабжающей организации:";
+            gr.DrawString(caption, font, brush, offsetX, curOffsetY);
             curOffsetY += textHeight1;
             gr.DrawLine(pen, midPointX, curOffsetY, width + offsetX, curOffsetY);
 
