@@ -547,7 +547,7 @@ namespace TFG_GFG_OldProto
 
                 if (csOK)
                 {
-                    #region Check request/answer channels mathcing
+                    #region Check request/answer channels matching
                         // The reply must repeat the request header in the same layout. Below 40
                         // that is [channel, cmd, ...]; from 40 up it is [cmd, logic, channel,
                         // ...]. Only the command and the channel are compared.

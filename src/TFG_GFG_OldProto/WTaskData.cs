@@ -128,19 +128,19 @@ namespace TFG_GFG_OldProto
                 crcError = (rcvBuf[recvBytes - 1] != (byte)((0x100 - (crc % 0x100)) & 0xFF));
                 if (!crcError)
                 {
-                    bool cmdCode, cmd;
+                    bool headerBelow40OK, headerFrom40OK;
                     // A command of exactly 40 matches neither test, so it is never accepted.
-                    cmdCode = (wCmd < 40 && wCmd == rcvBuf[1] && channelNum == rcvBuf[0]);
-                    cmd = (wCmd >= 40 && wCmd == rcvBuf[0] && channelNum == rcvBuf[2]);
+                    headerBelow40OK = (wCmd < 40 && wCmd == rcvBuf[1] && channelNum == rcvBuf[0]);
+                    headerFrom40OK = (wCmd >= 40 && wCmd == rcvBuf[0] && channelNum == rcvBuf[2]);
 
-                    if (cmdCode || cmd)
+                    if (headerBelow40OK || headerFrom40OK)
                     switch (wCmd)
                     {
-                        case (int)0x19:
+                        case 0x19:
                         res = AnswerPacketStatus.PacketOK;
                         break;
 
-                        case (int)0x2C:
+                        case 0x2C:
                         if (recvBytes == 11)
                         {
                             // For command 0x2C a zero at byte 9 reports the low access level, any
